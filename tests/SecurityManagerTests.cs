@@ -1,5 +1,9 @@
 using System;
+using System.Globalization;
+using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
+using Devart.DbForge.Security;
 using Devart.DbForge.Security.Oracle;
 using Devart.Shell;
 using Devart.Shell.DataObjects;
@@ -14,6 +18,11 @@ public class SecurityManagerTests
     Form form = new OracleSecurityManagerModule().OpenToolWindow();
     form.Show();
     return (OracleSecurityManager)form.Controls[0];
+  }
+
+  private static string[] Texts(TreeNodeCollection nodes)
+  {
+    return nodes.Cast<TreeNode>().Select(node => node.Text).ToArray();
   }
 
   [Fact]
@@ -31,5 +40,51 @@ public class SecurityManagerTests
     ServiceManager.Shell.IdeType = IdeType.Standalone;
     Assert.Equal("Database.SecurityManager", module.CommandName);
     ServiceManager.Shell.IdeType = IdeType.DevStudio;
+  }
+
+  [Fact]
+  public void CreateButtonShowsStoredTypeOrUser()
+  {
+    ServiceManager.Options.SetValue("OracleOptions", "DefaultCreateSecurityObject", "DatabaseRole");
+    OracleSecurityManager manager = Open();
+    Assert.Equal(SR.CreateNewRole, manager.btnCreate.Text);
+    Assert.Equal(ServiceManager.Images.GetImageIndex(1603), manager.btnCreate.ImageIndex);
+
+    ServiceManager.Options.SetValue("OracleOptions", "DefaultCreateSecurityObject", "Schema");
+    Assert.Equal(SR.CreateNewUser, Open().btnCreate.Text);
+    Assert.Equal("User", ServiceManager.Options.GetValue("OracleOptions", "DefaultCreateSecurityObject"));
+  }
+
+  [Fact]
+  public void RussianLayoutWidensCreateButtonAndLeftPanel()
+  {
+    CultureInfo culture = Thread.CurrentThread.CurrentUICulture;
+    try
+    {
+      Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
+      OracleSecurityManager english = Open();
+      Thread.CurrentThread.CurrentUICulture = new CultureInfo("ru-RU");
+      OracleSecurityManager russian = Open();
+      Assert.Equal(160, russian.btnCreate.Width);
+      Assert.Equal(168, russian.btnDelete.Left);
+      Assert.Equal(english.splitterSecurity.Panel1.MinSize + 35, russian.splitterSecurity.Panel1.MinSize);
+      Assert.Equal(english.splitterSecurity.SplitterPosition + 35, russian.splitterSecurity.SplitterPosition);
+      Assert.Equal(russian.splitterSecurity.Panel1.ClientSize.Width, russian.hierarchyControl.Width);
+    }
+    finally
+    {
+      Thread.CurrentThread.CurrentUICulture = culture;
+    }
+  }
+
+  [Fact]
+  public void ChosenItemIsSavedShownAndRepeatedByCreateButton()
+  {
+    OracleSecurityManager manager = Open();
+    manager.pmNewObject.LinksPersistInfo[2].Item.PerformClick();
+    Assert.Equal("Profile", ServiceManager.Options.GetValue("OracleOptions", "DefaultCreateSecurityObject"));
+    Assert.Equal(SR.CreateNewProfile, manager.btnCreate.Text);
+    manager.btnCreate.PerformClick();
+    Assert.Equal(new[] { "PROFILE1", "PROFILE2" }, Texts(manager.hierarchyControl.Nodes[2].Nodes));
   }
 }
