@@ -176,7 +176,7 @@ namespace Devart.DbForge.Security.Oracle
           // With several nodes selected, the caption comes from the first node's type only. A
           // mixed selection is labelled by whichever node comes first.
           lbTarget.Text = string.Empty;
-          lbTarget.Text = (dbObject.ObjectType == "User")
+          lbEditor.Text = (dbObject.ObjectType == "User")
                             ? DbStringsRes.SelectedUsers
                             : ((dbObject.ObjectType == "DatabaseRole")
                                 ? OracleSR.SelectedRoles

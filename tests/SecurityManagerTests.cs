@@ -3,9 +3,12 @@ using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using Devart.DbForge.DbObjects.Oracle;
 using Devart.DbForge.Security;
 using Devart.DbForge.Security.Oracle;
+using Devart.DbForge.Security.UserSettings.Oracle;
 using Devart.Shell;
+using Devart.Shell.Controls;
 using Devart.Shell.DataObjects;
 using Xunit;
 
@@ -86,5 +89,55 @@ public class SecurityManagerTests
     Assert.Equal(SR.CreateNewProfile, manager.btnCreate.Text);
     manager.btnCreate.PerformClick();
     Assert.Equal(new[] { "PROFILE1", "PROFILE2" }, Texts(manager.hierarchyControl.Nodes[2].Nodes));
+  }
+
+  [Fact]
+  public void DetailLabelsFollowEditorAndSelection()
+  {
+    OracleSecurityManager manager = Open();
+    HierarchyControl tree = manager.hierarchyControl;
+    manager.AddNewObject("DatabaseRole");
+    Assert.Equal(OracleSR.RoleDetails + "DATABASEROLE1", manager.lbEditor.Text + manager.lbTarget.Text);
+
+    tree.SelectNode((INode)tree.Nodes[1], false);
+    Assert.Equal(OracleSR.SummaryForRoles, manager.lbEditor.Text);
+    Assert.Equal("", manager.lbTarget.Text);
+
+    INode scott = (INode)tree.Nodes[0].Nodes[0];
+    tree.SelectNode(scott, false);
+    Assert.Equal(DbStringsRes.UserDetails + "SCOTT", manager.lbEditor.Text + manager.lbTarget.Text);
+    Assert.Equal(manager.lbEditor.Right, manager.lbTarget.Left);
+
+    tree.SelectNode((INode)tree.Nodes[1].Nodes[0], false);
+    tree.SelectNode(scott, true);
+    Assert.Equal(OracleSR.SelectedRoles, manager.lbEditor.Text);
+    Assert.Equal("", manager.lbTarget.Text);
+  }
+
+  [Fact]
+  public void DeletingUserRemovesItFromOpenObjectPrivilegePage()
+  {
+    OracleSecurityManager manager = Open();
+    HierarchyControl tree = manager.hierarchyControl;
+    HierarchyNode role = new HierarchyNode("SCOTT", new DbPrincipal("DatabaseRole", "SCOTT"));
+    tree.Nodes[1].Nodes.Add(role);
+    manager.AddNewObject("User");
+    TreeView page = (OracleObjectPrivilegeEditorPage)manager.CurrentEditorControl.DbObjectEditor.ActiveEditorPage;
+
+    tree.SelectNode(role, false);
+    manager.btnDelete.PerformClick();
+    Assert.Equal(new[] { "SCOTT", "USER1" }, Texts(page.Nodes));
+
+    tree.SelectNode((INode)tree.Nodes[0].Nodes[0], false);
+    manager.btnDelete.PerformClick();
+    Assert.Equal(new[] { "USER1" }, Texts(page.Nodes));
+  }
+
+  [Fact]
+  public void UsersListTheConnectedUser()
+  {
+    TreeNode user = Open().hierarchyControl.Nodes[0].Nodes[0];
+    Assert.Equal("SCOTT", user.Text);
+    Assert.IsType<OracleUser>(((INode)user).NodeObject);
   }
 }
