@@ -176,7 +176,8 @@ namespace Devart.DbForge.Security
       btnCreate.Click += delegate { CreateClicked(); };
       btnDelete.Text = "Delete";
       btnDelete.Click += delegate { DeleteSelected(); };
-      hierarchyControl.SetBounds(0, 31, 216, 369);
+      Size panel = splitterSecurity.Panel1.ClientSize;
+      hierarchyControl.SetBounds(0, 31, panel.Width, panel.Height - 31);
       hierarchyControl.Nodes.Add(new HierarchyNode("Users", new DbObjectCollection("User")));
       hierarchyControl.Nodes.Add(new HierarchyNode("Roles", new DbObjectCollection("DatabaseRole")));
       hierarchyControl.Nodes.Add(new HierarchyNode("Profiles", new DbObjectCollection("Profile")));
