@@ -119,19 +119,19 @@ namespace Devart.DbForge.Security.Oracle
     {
       if (Mode == DbSecurityManagerModes.Editor)
       {
-        IDbObject node = CurrentEditorControl != null ?
+        IDbObject dbObject = CurrentEditorControl != null ?
           CurrentEditorControl.DbObjectEditor.GetDbObject() : null;
 
-        if (node != null)
+        if (dbObject != null)
         {
           
           // Any object type other than "User" or "DatabaseRole" gets the profile caption.
-          lbEditor.Text = (node.ObjectType == "User")
+          lbEditor.Text = (dbObject.ObjectType == "User")
                             ? DbStringsRes.UserDetails
-                            : ((node.ObjectType == "DatabaseRole")
+                            : ((dbObject.ObjectType == "DatabaseRole")
                                 ? OracleSR.RoleDetails
                                 : OracleSR.ProfileDetails);
-          lbTarget.Text = node.Name;
+          lbTarget.Text = dbObject.Name;
         }
         else
           lbTarget.Text = string.Empty;
